@@ -1,0 +1,8 @@
+public enum Direction
+{
+	None,
+	Left,
+	Right,
+	Up,
+	Down
+}
