@@ -71,7 +71,7 @@ public class LocalizationController : MonoBehaviour
     if(m_UseSystemLanguage)
     {
       _SetLanguage(Application.systemLanguage);
-      if(m_Language != Application.systemLanguage)
+      if(m_Language != Application.systemLanguage || m_Language == SystemLanguage.Unknown)
       {
         _SetLanguage(m_DefaultLanguage);
       }
