@@ -115,10 +115,13 @@ namespace UnityEngine
             foreach (Component c in m_Components)
             {
                 Component cc = (Component)c.Clone();
-                if (cc is MonoBehaviour b) b.Reset();
                 copies[c] = cc;
                 go.m_Components.Add(cc);
-                if (cc is MonoBehaviour mb) MonoBehaviour.s_All.Add(mb);
+                if (cc is MonoBehaviour b)
+                {
+                    b.Unstart();
+                    MonoBehaviour.s_All.Add(b);
+                }
             }
             foreach (Transform t in transform.m_Children)
                 t.gameObject.Copy(go.transform, copies);
@@ -182,7 +185,8 @@ namespace UnityEngine
 
         internal bool live { get { return m_Enabled && !m_Destroyed; } }
 
-        internal void Reset() { m_Awoken = m_Enabled = m_Started = false; }
+        // A copy starts afresh: Awake, OnEnable and Start are still to come.
+        internal void Unstart() { m_Awoken = m_Enabled = m_Started = false; }
 
         internal void SetEnabled(bool on)
         {

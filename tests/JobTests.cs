@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -231,16 +230,7 @@ public class JobTests : Play
     [Fact]
     public void Localization_LabelsShowTheSystemLanguagesTexts()
     {
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo("en-GB");
-        try
-        {
-            Start();
-        }
-        finally
-        {
-            CultureInfo.CurrentUICulture = culture;
-        }
+        StartIn("en-GB");
 
         Assert.Equal(SystemLanguage.English, LocalizationController.language);
         Assert.Equal("Swash", Text("title"));

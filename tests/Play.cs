@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -31,6 +32,21 @@ public abstract class Play : IDisposable
     {
         Scene.Load();
         Scene.Wait(1);
+    }
+
+    // Starts with the system language of that culture.
+    protected static void StartIn(string culture)
+    {
+        CultureInfo system = CultureInfo.CurrentUICulture;
+        CultureInfo.CurrentUICulture = new CultureInfo(culture);
+        try
+        {
+            Start();
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = system;
+        }
     }
 
     // The next launch: PlayerPrefs read again from its file.

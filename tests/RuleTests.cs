@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -67,16 +66,7 @@ public class RuleTests : Play
     [Fact]
     public void Localization_AMissingLanguageFileFallsBackToTheDefault_AMissingKeyShowsTheKey()
     {
-        CultureInfo culture = CultureInfo.CurrentUICulture;
-        CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
-        try
-        {
-            Start();
-        }
-        finally
-        {
-            CultureInfo.CurrentUICulture = culture;
-        }
+        StartIn("de-DE");
 
         Assert.Contains("Localization for German language not found", Log.ToString());
         Assert.Equal("Swash", Text("title"));
