@@ -7,7 +7,8 @@ using Xunit;
 public class JobTests : Play
 {
     // Free cells at (0, 0) and (7, 7); no two neighbours share a colour, and whatever colours fill the
-    // free cells after the piece at (1, 0) slides left, no group of three can form.
+    // free cells after the piece at (1, 0) slides left, no group of three can form. The same holds for the
+    // board of SaveAndRestore, with three more free cells.
     static readonly string[] FullBoard = { "02345612", "34561234", "56123456", "12345612", "34561234", "56123456", "12345612", "34561230" };
 
     [Fact]
@@ -126,10 +127,12 @@ public class JobTests : Play
         Assert.Contains("game services: score 12 to leaderboard_normal", Log.ToString());
         Assert.False(PlayerPrefs.HasKey("Map_00"));
 
-        Do("result_menu_restart");
-        Assert.Equal("0", Text("game_menu_score"));
+        Assert.True(Scene.Click("result_menu_restart"));
+        Engine.Frame();
+        Assert.Equal(6, Pieces());
         Assert.True(Shown("map_normal"));
-        Assert.InRange(Pieces(), 3, 6);
+        Scene.Wait(1);
+        Assert.Equal("0", Text("game_menu_score"));
     }
 
     [Fact]
@@ -162,9 +165,9 @@ public class JobTests : Play
     [Fact]
     public void SaveAndRestore_TheNextLaunchResumesTheSettledTurn()
     {
-        Save(3, 7, "00000000", "00000000", "00000000", "00030000", "00000000", "00000000", "00000000", "00000000");
+        Save(3, 7, "02345610", "34561234", "56123456", "12345612", "34560234", "56123456", "12345612", "04561230");
         Start();
-        Drag(3, 3, 3, 0);
+        Drag(1, 0, 0, 0);
         Scene.Wait(2);
         string[] board = Board();
 
