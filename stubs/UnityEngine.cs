@@ -76,23 +76,18 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             T c = new T { gameObject = this };
-            Add(c);
-            return c;
-        }
-
-        public T GetComponent<T>() where T : Component
-        {
-            return m_Components.OfType<T>().FirstOrDefault();
-        }
-
-        void Add(Component c)
-        {
             m_Components.Add(c);
             if (c is MonoBehaviour b)
             {
                 MonoBehaviour.s_All.Add(b);
                 b.SetEnabled(activeInHierarchy);
             }
+            return c;
+        }
+
+        public T GetComponent<T>() where T : Component
+        {
+            return m_Components.OfType<T>().FirstOrDefault();
         }
 
         // Calls Awake (once), OnEnable and OnDisable where a behaviour's activity changed, here and below.
