@@ -196,6 +196,7 @@ public class JobTests : Play
 
         Save(0, 0, "10000000", "00000000", "00000000", "00000000", "00000000", "00000000", "00000000", "00000000");
         Relaunch();
+        Assert.Contains("volume: sound 0", Log.ToString());
         Assert.DoesNotContain("music: playlist started", Log.ToString());
         Do("game_menu_pause");
         Assert.Equal("off", State("music_state"));

@@ -4,7 +4,7 @@ public class SoundController : MonoBehaviour
 {
   private static SoundController s_Instance = null;
 
-  private bool m_SoundOn = false;
+  private bool m_SoundOn = true;
 
   // public static methods
 
