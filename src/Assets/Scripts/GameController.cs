@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour
     private void _ResumeGame()
     {
         InputController.ResumeGame();
-        GameModel.PauseGame();
+        GameModel.ResumeGame();
         GameView.ResumeGame();
         m_Paused = false;
     }
