@@ -18,7 +18,7 @@ public class GameModel : MonoBehaviour
 	public MapInfo[]			m_Maps;
 
 	int							m_InitialPiecesCount = 6;
-	int							m_AddtitonalPiecesCount = 4;
+	int							m_AdditionalPiecesCount = 4;
 	int 						m_MinRemoveGroupSize = 3;
 	int[] 						m_PieceTypes = {1, 2, 3, 4, 5, 6};
 	MapInfo						m_MapInfo = null;
@@ -241,7 +241,7 @@ public class GameModel : MonoBehaviour
 		GameView.AddPieces (positions.ToArray (), piecetypes.ToArray ());
 	}
 
-	public bool CheckGrouppedPieces()
+	public bool CheckGroupedPieces()
 	{
 		Stack<Vector2i> temp = new Stack<Vector2i> ();
 		List<Vector2i> cur = new List<Vector2i> ();
@@ -394,7 +394,7 @@ public class GameModel : MonoBehaviour
 	
 	private void _AddAnimationFinished ()
 	{
-		if (CheckGrouppedPieces ()) 
+		if (CheckGroupedPieces ()) 
 		{
 			m_InputAllowed = false;
 			
@@ -440,7 +440,7 @@ public class GameModel : MonoBehaviour
 	
 	private void _MoveAnimationFinished ()
 	{
-		if (CheckGrouppedPieces ()) {
+		if (CheckGroupedPieces ()) {
 			
 			m_Combo++;
 			
@@ -450,7 +450,7 @@ public class GameModel : MonoBehaviour
 			
 			m_Combo = 0;
 			
-			AddRandomPieces (m_AddtitonalPiecesCount);
+			AddRandomPieces (m_AdditionalPiecesCount);
 			
 			m_InputAllowed = false;
 		}

@@ -191,7 +191,7 @@ public class GameView : MonoBehaviour
 			anim.Add (piece);
 		}
 
-		anim.finishEvent = new ViewAnim.FinishDeleagte (AddPiecesFinished);
+		anim.finishEvent = new ViewAnim.FinishDelegate (AddPiecesFinished);
 		anim.timeSpan = 0.5f;
 		anim.Start ();
 
@@ -235,7 +235,7 @@ public class GameView : MonoBehaviour
 
 		anim.targetPosition = new Vector3(-8.09375f + tpos.x * 2.3125f, 8.09375f - tpos.y * 2.3125f, 0.0f);
 		anim.timeSpan = (tpos - fpos).magnitude * 0.111f;
-		anim.finishEvent = new ViewAnim.FinishDeleagte (MovePieceFinished);
+		anim.finishEvent = new ViewAnim.FinishDelegate (MovePieceFinished);
 		anim.Start ();
 
 		m_ViewAnims.Add (anim);
@@ -273,7 +273,7 @@ public class GameView : MonoBehaviour
 		}
 
 		anim.timeSpan = 0.5f;
-		anim.finishEvent = new ViewAnim.FinishDeleagte (RemovePiecesFinished);
+		anim.finishEvent = new ViewAnim.FinishDelegate (RemovePiecesFinished);
 		anim.Start ();
 
 		m_ViewAnims.Add (anim);
@@ -304,7 +304,7 @@ public class GameView : MonoBehaviour
 			}
 		
 		anim.timeSpan = 1.5f;
-		anim.finishEvent = new ViewAnim.FinishDeleagte (GameOverFinished);
+		anim.finishEvent = new ViewAnim.FinishDelegate (GameOverFinished);
 		anim.Start ();
 
 		m_ViewAnims.Add (anim);
@@ -350,8 +350,8 @@ public class GameView : MonoBehaviour
 		private float 				m_TimeSpan = 0;
 		private bool 				m_Finished = false;
 
-		public delegate void FinishDeleagte();
-		private event FinishDeleagte	m_FinishEvent;
+		public delegate void FinishDelegate();
+		private event FinishDelegate	m_FinishEvent;
 
 		public ViewAnim()
 		{
@@ -407,7 +407,7 @@ public class GameView : MonoBehaviour
 			set{ m_TimeSpan = value; }
 		}
 
-		public FinishDeleagte finishEvent
+		public FinishDelegate finishEvent
 		{
 			get{ return m_FinishEvent; }
 			set{ m_FinishEvent = value; }

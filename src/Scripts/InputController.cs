@@ -12,7 +12,7 @@ public class InputController : MonoBehaviour
 	bool						m_TouchDown = false;
 	int							m_FingerId = -1;
 
-	#region iAmMonoBehaviour
+	#region IAmMonoBehaviour
 	private void Awake ()
 	{
 		s_Instance = this;
