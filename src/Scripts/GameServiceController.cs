@@ -79,7 +79,7 @@ public class GameServiceController : MonoBehaviour
 	void _PostHighScore(int difficulty, int score)
 	{
 		if (PlayGameServices.isSignedIn ()) {
-			PlayGameServices.submitScore (m_AndroidLeaderboards [difficulty], (long)score);
+			PlayGameServices.submitScore (m_AndroidLeaderboards [difficulty], score);
 		}
 	}
 }

@@ -164,22 +164,22 @@ public class GameView : MonoBehaviour
 			switch(piecetypes[i])
 			{
 			case 1:
-				go = (GameObject)Instantiate(m_PiecePrefabs[0]);
+				go = Instantiate(m_PiecePrefabs[0]);
 				break;
 			case 2:
-				go = (GameObject)Instantiate(m_PiecePrefabs[1]);
+				go = Instantiate(m_PiecePrefabs[1]);
 				break;
 			case 3:
-				go = (GameObject)Instantiate(m_PiecePrefabs[2]);
+				go = Instantiate(m_PiecePrefabs[2]);
 				break;
 			case 4:
-				go = (GameObject)Instantiate(m_PiecePrefabs[3]);
+				go = Instantiate(m_PiecePrefabs[3]);
 				break;
 			case 5:
-				go = (GameObject)Instantiate(m_PiecePrefabs[4]);
+				go = Instantiate(m_PiecePrefabs[4]);
 				break;
 			case 6:
-				go = (GameObject)Instantiate(m_PiecePrefabs[5]);
+				go = Instantiate(m_PiecePrefabs[5]);
 				break;
 			}
 
@@ -328,7 +328,7 @@ public class GameView : MonoBehaviour
 
 		for (int i=0; i<scores.Length; i++) 
 		{
-			GameObject go = (GameObject)Instantiate(m_ScorePrefab);
+			GameObject go = Instantiate(m_ScorePrefab);
 			
 			go.transform.parent = m_GameParent.transform;
 			go.transform.localPosition = new Vector3 (-8.09375f + scores[i].m_Position.x * 2.3125f, 8.09375f - scores[i].m_Position.y * 2.3125f, -10.0f);

@@ -92,8 +92,8 @@ public class SaveGameController : MonoBehaviour
 
   private void _RestoreData()
   {
-    m_Difficulty = PlayerPrefs.GetInt("Difficulty", (int)0);
-    m_Score = PlayerPrefs.GetInt("Score", (int)0);
+    m_Difficulty = PlayerPrefs.GetInt("Difficulty", 0);
+    m_Score = PlayerPrefs.GetInt("Score", 0);
 
     for(int i = 0; i < m_Map.Length; ++i)
     {
