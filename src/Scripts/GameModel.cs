@@ -144,7 +144,7 @@ public class GameModel : MonoBehaviour
 		m_Occupied.Clear ();
 		m_Free.Clear ();
 
-		Vector2i pos = new Vector2i (0, 0);
+		Vector2i pos = Vector2i.zero;
 
 		for(pos.y = 0; pos.y < 8; pos.y++)
 			for (pos.x = 0; pos.x < 8; pos.x++)
@@ -164,7 +164,7 @@ public class GameModel : MonoBehaviour
 		m_Occupied.Clear ();
 		m_Free.Clear ();
 
-		Vector2i pos = new Vector2i (0, 0);
+		Vector2i pos = Vector2i.zero;
 		
 		for(pos.y = 0; pos.y < 8; pos.y++)
 			for (pos.x = 0; pos.x < 8; pos.x++)

@@ -29,7 +29,7 @@ public class FieldMap : MonoBehaviour
     public void AppearStart()
     {
         m_MoveStart = new Vector3(-24, 0, 0);
-        m_MoveFinish = new Vector3(0, 0, 0);
+        m_MoveFinish = Vector3.zero;
         transform.localPosition = m_MoveStart;
     }
     
@@ -45,7 +45,7 @@ public class FieldMap : MonoBehaviour
 
     public void DisappearStart()
     {
-        m_MoveStart = new Vector3(0, 0, 0);
+        m_MoveStart = Vector3.zero;
         m_MoveFinish = new Vector3(24, 0, 0);
         transform.localPosition = m_MoveStart;
     }

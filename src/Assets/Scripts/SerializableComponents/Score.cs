@@ -10,7 +10,6 @@ public class Score : MonoBehaviour
 
   public void Setup(int score, int piecetype)
   {
-    string str = score.ToString();
     Color col = Color.white;
     switch(piecetype)
     {
@@ -39,7 +38,7 @@ public class Score : MonoBehaviour
       break;
     }
     m_Text.color = col;
-    m_Text.text = str;
+    m_Text.text = score.ToString();
     m_Text.Commit();
   }
 
