@@ -1,15 +1,15 @@
 using UnityEngine;
 
-public class ArrayProp<type>
+public class ArrayProp<T>
 {
-    public delegate void OnSetValueDelegate (int idx, type val);
-    public delegate type OnGetValueDelegate (int idx);
+    public delegate void OnSetValueDelegate (int idx, T val);
+    public delegate T OnGetValueDelegate (int idx);
     public event OnSetValueDelegate onSetValue;
     public event OnGetValueDelegate onGetValue;
     
-    private type[] m_Array;
+    private T[] m_Array;
 
-    public ArrayProp(type[] array,
+    public ArrayProp(T[] array,
                      OnSetValueDelegate onsetval = null,
                      OnGetValueDelegate ongetval = null)
     {
@@ -18,7 +18,7 @@ public class ArrayProp<type>
         onGetValue = ongetval;
     }
 
-    public type this[int idx]
+    public T this[int idx]
     {
         get
         {
