@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules and error paths that the jobs rest on.
+// The rules and error paths that play rests on.
 public class RuleTests : Play
 {
     [Fact]

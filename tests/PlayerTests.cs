@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/jobs.md, played through the example's scene.
-public class JobTests : Play
+// One test for each thing a player does, played through the example's scene.
+public class PlayerTests : Play
 {
     // Free cells at (0, 0) and (7, 7); no two neighbours share a colour, and whatever colours fill the
     // free cells after the piece at (1, 0) slides left, no group of three can form. The same holds for the
