@@ -19,8 +19,8 @@ public class Piece : MonoBehaviour
   private Vector3 m_MoveStart = Vector3.zero;
   private Vector3 m_MoveFinish = Vector3.zero;
 
-  private float m_Shake1 = 0.0f;
-  private float m_Shake2 = 0.0f;
+  private float m_ShakeFrequencyX = 0.0f;
+  private float m_ShakeFrequencyY = 0.0f;
 
   private bool m_Sleep = false;
   private bool m_Shake = false;
@@ -171,8 +171,8 @@ public class Piece : MonoBehaviour
   public void GameOverStart()
   {
     m_ShakePos = transform.localPosition;
-    m_Shake1 = 70 + Random.Range(-10, 10);
-    m_Shake2 = 30 + Random.Range(-10, 10);
+    m_ShakeFrequencyX = 70 + Random.Range(-10, 10);
+    m_ShakeFrequencyY = 30 + Random.Range(-10, 10);
     m_Shake = true;
 
     m_AnimSprite.Play("Shake");
@@ -180,7 +180,7 @@ public class Piece : MonoBehaviour
 
   public void GameOverUpdate(float t)
   {
-    transform.localPosition = m_ShakePos + 0.2f * new Vector3(Mathf.Sin(m_Shake1 * t), Mathf.Sin(m_Shake2 * t), 0.0f);
+    transform.localPosition = m_ShakePos + 0.2f * new Vector3(Mathf.Sin(m_ShakeFrequencyX * t), Mathf.Sin(m_ShakeFrequencyY * t), 0.0f);
   }
 
   public void GameOverFinish()
